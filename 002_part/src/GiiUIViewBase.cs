@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// UIビューの基底クラス
+public class GiiUIViewBase : MonoBehaviour
+{
+}
