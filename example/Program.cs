@@ -9,10 +9,10 @@ EngineStandIn.Frame();
 await scene.Map.LoadChunk();
 EngineStandIn.Frame();
 
-// The player walks from (150, 0, 150) to (350, 0, 250)
+// The player walks from (150, 0, 150) to (-50, 0, -50)
 for (int step = 1; step <= 4; step++)
 {
-    var position = new Vector3(150 + step * 50, 0, 150 + step * 25);
+    var position = new Vector3(150 - step * 50, 0, 150 - step * 50);
     scene.Player.transform.position = position;
     Debug.Log($"Player {position}: cell ({Mathf.FloorToInt(position.x / scene.Map.chunkSize)}, {Mathf.FloorToInt(position.z / scene.Map.chunkSize)})");
     EngineStandIn.Frame();

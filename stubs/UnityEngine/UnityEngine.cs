@@ -211,10 +211,7 @@ namespace UnityEngine
     }
 
     // Every operation of the stand-in is finished when it is handed out
-    public class AsyncOperation
-    {
-        public bool isDone => true;
-    }
+    public class AsyncOperation { }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
