@@ -18,12 +18,9 @@ public class Scene
         var ui = new GameObject("GiiUIController");
         var controller = ui.AddComponent<GiiUIController>();
         var play = Child("PlayUI", ui).AddComponent<GiiiUIViewPlay>();
-        Drink = Child("DrinkButton", play.gameObject).AddComponent<Button>();
-        GrandSit = Child("GrandSitButton", play.gameObject).AddComponent<Button>();
-        RelaseItem = Child("RelaseItemButton", play.gameObject).AddComponent<Button>();
-        EngineStandIn.Serialize(play, "DrinkButton", Drink);
-        EngineStandIn.Serialize(play, "GrandSitButton", GrandSit);
-        EngineStandIn.Serialize(play, "RelaseItemButton", RelaseItem);
+        Drink = Field<Button>(play, "DrinkButton");
+        GrandSit = Field<Button>(play, "GrandSitButton");
+        RelaseItem = Field<Button>(play, "RelaseItemButton");
 
         ProgressPanel.transform.SetParent(ui.transform);
         ProgressPanel.SetActive(false);
@@ -35,12 +32,9 @@ public class Scene
         menu.rect = new Rect(0, 0, 200, 100);
 
         Sound = new GameObject("Sound").AddComponent<GiiSoundController>();
-        Noon = Child("SoundNoon", Sound.gameObject).AddComponent<AudioSource>();
-        Evening = Child("SoundEvening", Sound.gameObject).AddComponent<AudioSource>();
-        Night = Child("SoundNight", Sound.gameObject).AddComponent<AudioSource>();
-        EngineStandIn.Serialize(Sound, "SoundNoon", Noon);
-        EngineStandIn.Serialize(Sound, "SoundEvening", Evening);
-        EngineStandIn.Serialize(Sound, "SoundNight", Night);
+        Noon = Field<AudioSource>(Sound, "SoundNoon");
+        Evening = Field<AudioSource>(Sound, "SoundEvening");
+        Night = Field<AudioSource>(Sound, "SoundNight");
 
         EngineStandIn.Serialize(controller, "SoundController", Sound);
         EngineStandIn.Serialize(controller, "MenuRect", menu);
@@ -53,6 +47,14 @@ public class Scene
         Map = map.AddComponent<GiiMapStreamingManager>();
         Map.playerTransform = Player.transform;
         map.AddComponent<GiiNavMeshSurfaceManager>()._playerTransform = Player.transform;
+    }
+
+    // A child named after the owner's [SerializeField] field, carrying the component it references
+    static T Field<T>(Component owner, string fieldName) where T : Component, new()
+    {
+        var component = Child(fieldName, owner.gameObject).AddComponent<T>();
+        EngineStandIn.Serialize(owner, fieldName, component);
+        return component;
     }
 
     public static GameObject Child(string name, GameObject parent)

@@ -235,11 +235,10 @@ namespace UnityEngine
         public Vector3 size;
     }
 
+    // Nothing is rendered, so a keyword changes nothing
     public class Material : Object
     {
-        private HashSet<string> keywords = new HashSet<string>();
-
-        public void EnableKeyword(string keyword) => keywords.Add(keyword);
+        public void EnableKeyword(string keyword) { }
     }
 
     public class MeshFilter : Component
