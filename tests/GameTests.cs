@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
@@ -16,12 +15,25 @@ public class MapTests
 
     private static bool Loaded(int x, int z) => GameObject.Find($"map/chunk_{x}_{z}") != null;
 
-    [Fact]
-    public async Task LoadChunkLoadsTheCatalogsCellsAroundThePlayer()
+    // Loads finish one a frame, so a pass over 3 x 3 cells is over within 10 frames
+    private static void Frames()
     {
-        scene.Player.transform.position = new Vector3(150, 0, 150);
+        for (int frame = 0; frame < 10; frame++) EngineStandIn.Frame();
+    }
+
+    private void LoadAround(Vector3 position)
+    {
+        scene.Player.transform.position = position;
         EngineStandIn.Frame();
-        await scene.Map.LoadChunk();
+        var load = scene.Map.LoadChunk();
+        Frames();
+        Assert.True(load.IsCompletedSuccessfully);
+    }
+
+    [Fact]
+    public void LoadChunkLoadsTheCatalogsCellsAroundThePlayer()
+    {
+        LoadAround(new Vector3(150, 0, 150));
 
         for (int x = 0; x <= 2; x++)
             for (int z = 0; z <= 2; z++)
@@ -32,20 +44,19 @@ public class MapTests
     }
 
     [Fact]
-    public async Task CrossingCellsLoadsAndReleasesThenUnloadChunkReleasesAll()
+    public void CrossingCellsLoadsAndReleasesThenUnloadChunkReleasesAll()
     {
-        scene.Player.transform.position = new Vector3(150, 0, 150);
-        EngineStandIn.Frame();
-        await scene.Map.LoadChunk();
+        LoadAround(new Vector3(150, 0, 150));
 
         scene.Player.transform.position = new Vector3(350, 0, 150);
-        EngineStandIn.Frame();
+        Frames();
         Assert.True(Loaded(3, 0) && Loaded(3, 2) && Loaded(2, 1));
         Assert.False(Loaded(0, 1) || Loaded(1, 1));
         // A released cell loads again when the player comes back
         scene.Player.transform.position = new Vector3(150, 0, 150);
-        EngineStandIn.Frame();
+        Frames();
         Assert.True(Loaded(0, 1) && Loaded(1, 1));
+        Assert.False(Loaded(3, 1));
 
         scene.Map.UnloadChunk();
         Assert.False(Loaded(0, 1) || Loaded(1, 1) || Loaded(2, 1));

@@ -31,6 +31,8 @@ namespace UnityEngine.AddressableAssets
 
         public static Func<ResourceLocation, string> InternalIdTransformFunc;
         public static List<ResourceLocator> ResourceLocators = new List<ResourceLocator>();
+        // Instances finish in a later frame, as the engine's do: EngineStandIn.Frame() runs these
+        internal static List<Action> pending = new List<Action>();
 
         public static AsyncOperationHandle<ResourceLocator> InitializeAsync()
         {
@@ -58,16 +60,21 @@ namespace UnityEngine.AddressableAssets
             {
                 return new AsyncOperationHandle<GameObject> { Task = Task.FromException<GameObject>(new KeyNotFoundException(address)) };
             }
-            var root = new GameObject(address);
-            root.transform.position = position;
-            root.transform.rotation = rotation;
-            var ground = new GameObject("Terrain");
-            ground.transform.SetParent(root.transform);
-            ground.transform.position = new Vector3(float.Parse(f[1]), 0, float.Parse(f[2]));
-            var terrain = ground.AddComponent<Terrain>();
-            terrain.terrainData = new TerrainData { size = new Vector3(float.Parse(f[3]), 0, float.Parse(f[3])) };
-            terrain.materialTemplate = new Material();
-            return new AsyncOperationHandle<GameObject> { Task = Task.FromResult(root) };
+            var source = new TaskCompletionSource<GameObject>();
+            pending.Add(() =>
+            {
+                var root = new GameObject(address);
+                root.transform.position = position;
+                root.transform.rotation = rotation;
+                var ground = new GameObject("Terrain");
+                ground.transform.SetParent(root.transform);
+                ground.transform.position = new Vector3(float.Parse(f[1]), 0, float.Parse(f[2]));
+                var terrain = ground.AddComponent<Terrain>();
+                terrain.terrainData = new TerrainData { size = new Vector3(float.Parse(f[3]), 0, float.Parse(f[3])) };
+                terrain.materialTemplate = new Material();
+                source.SetResult(root);
+            });
+            return new AsyncOperationHandle<GameObject> { Task = source.Task };
         }
 
         public static void ReleaseInstance(GameObject instance) => Object.Destroy(instance);

@@ -1,6 +1,7 @@
 // Stands in for the engine's own loop and scene loading, which Unity does outside the scripts.
 using System.Linq;
 using System.Reflection;
+using UnityEngine.AddressableAssets;
 
 namespace UnityEngine
 {
@@ -8,9 +9,13 @@ namespace UnityEngine
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        // One frame: Start once, then Update, on each MonoBehaviour of each active object
+        // One frame: the loads of earlier frames finish, then Start once and Update on each
+        // MonoBehaviour of each active object
         public static void Frame()
         {
+            var loads = Addressables.pending.ToList();
+            Addressables.pending.Clear();
+            loads.ForEach(finish => finish());
             var behaviours = GameObject.live.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
             foreach (var behaviour in behaviours.Where(b => !b.started))
             {
