@@ -58,6 +58,15 @@ public class MapTests
         Assert.True(Loaded(0, 1) && Loaded(1, 1));
         Assert.False(Loaded(3, 1));
 
+        // The player turns back while the pass for cell (3, 1) still awaits its first load. That
+        // pass, ending last, keeps what cell (1, 1) needs.
+        scene.Player.transform.position = new Vector3(350, 0, 150);
+        EngineStandIn.Frame();
+        scene.Player.transform.position = new Vector3(150, 0, 150);
+        Frames();
+        Assert.True(Loaded(0, 1) && Loaded(1, 1));
+        Assert.False(Loaded(3, 0) || Loaded(3, 1) || Loaded(3, 2));
+
         scene.Map.UnloadChunk();
         Assert.False(Loaded(0, 1) || Loaded(1, 1) || Loaded(2, 1));
     }

@@ -93,14 +93,16 @@ public class GiiMapStreamingManager : MonoBehaviour
     private async Task UpdateChunks(bool bInit)
     {
         var visibleChunkKeys = new HashSet<string>();
+        // The cell this pass loads around. The player may cross into another while it awaits.
+        var grid = _currentGrid;
 
         // 1. ロードの実行 
         for (int x = -viewDistance; x <= viewDistance; x++)
         {
             for (int z = -viewDistance; z <= viewDistance; z++)
             {
-                int targetX = _currentGrid.x + x;
-                int targetZ = _currentGrid.y + z;
+                int targetX = grid.x + x;
+                int targetZ = grid.y + z;
                 if (bInit)
                 {
                     //Addressables初回ロード時はタイムアウトの恐れがあるため、UIを表示しておく
@@ -128,6 +130,19 @@ public class GiiMapStreamingManager : MonoBehaviour
         }
 
         // 2. 範囲外になったチャンクを探してリストに入れる
+        // If the player crossed into another cell while this pass awaited, a newer pass loads
+        // around that cell, so that cell decides what stays.
+        if (_currentGrid.x != grid.x || _currentGrid.y != grid.y)
+        {
+            visibleChunkKeys.Clear();
+            for (int x = -viewDistance; x <= viewDistance; x++)
+            {
+                for (int z = -viewDistance; z <= viewDistance; z++)
+                {
+                    visibleChunkKeys.Add($"{_currentGrid.x + x}_{_currentGrid.y + z}");
+                }
+            }
+        }
         List<string> keysToUnload = new List<string>();
         // Collects the keys first, because removing from the dictionary while enumerating it would
         // throw.
