@@ -101,11 +101,15 @@ public class GiiUI
     }
 
     /// <summary>
-    /// Unlike the other members, this does not check for a null controller, and it expects "PlayUI"
-    /// to be a GiiiUIViewPlay.
+    /// Expects "PlayUI" to be a GiiiUIViewPlay.
     /// </summary>
     public void UpdateAction(GiiAnimController.ActionDef action, Animator animator)
     {
+        if(_controller == null)
+        {
+            return;
+        }
+
         //立ち止まっていたら、飲み物ボタン有効・移動中は無効
         GiiiUIViewPlay playView = (GiiiUIViewPlay)_controller.GetGiiUI("PlayUI");
         // Action buttons are set in layers, with later checks overriding earlier ones. The order
